@@ -43,20 +43,34 @@ namespace ClsService
             return _vw;
         }
 
+        // The columns that both updateMenuComment and addMenuComment write.
+        private const string _fields = "ProductLevelID = @ProductLevelID, MenuCommentName_0 = @Name0, MenuCommentName_1 = @Name1, "
+            + "MenuCommentName_2 = @Name2, MenuCommentName_3 = @Name3, MenuCommentOrdering = @Ordering, UpdateDate = @UpdateDate";
+
         /// <summary>
         /// Writes each comment's product level, names, display order and update date to the row of its id.
         /// </summary>
         public void updateMenuComment(CDBUtil db, MySqlConnection conn, List<ClsMenuCommentModel> list)
+        {
+            this.saveMenuComment(conn, list, "UPDATE menucomment SET " + _fields + " WHERE MenuCommentID = @MenuCommentID");
+        }
+
+        /// <summary>
+        /// Adds each comment as a new row; the database gives it its id.
+        /// </summary>
+        public void addMenuComment(CDBUtil db, MySqlConnection conn, List<ClsMenuCommentModel> list)
+        {
+            this.saveMenuComment(conn, list, "INSERT INTO menucomment SET " + _fields);
+        }
+
+        private void saveMenuComment(MySqlConnection conn, List<ClsMenuCommentModel> list, string sql)
         {
             conn.Open();
             try
             {
                 foreach (ClsMenuCommentModel _mc in list)
                 {
-                    MySqlCommand _cmd = new MySqlCommand("UPDATE menucomment SET ProductLevelID = @ProductLevelID, "
-                        + "MenuCommentName_0 = @Name0, MenuCommentName_1 = @Name1, MenuCommentName_2 = @Name2, "
-                        + "MenuCommentName_3 = @Name3, MenuCommentOrdering = @Ordering, UpdateDate = @UpdateDate "
-                        + "WHERE MenuCommentID = @MenuCommentID", conn);
+                    MySqlCommand _cmd = new MySqlCommand(sql, conn);
                     _cmd.Parameters.AddWithValue("@ProductLevelID", _mc.ProductLevelID);
                     _cmd.Parameters.AddWithValue("@Name0", _mc.MenuCommentName_0);
                     _cmd.Parameters.AddWithValue("@Name1", _mc.MenuCommentName_1);

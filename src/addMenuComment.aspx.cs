@@ -227,14 +227,17 @@ public partial class MenuCommentSetting_addMenuComment : System.Web.UI.Page
         _mc.UpdateDate = _lastupdate;
         _vw.Add(_mc);
 
-        // Only edit mode writes to the database and redirects. In any other mode the click ends
-        // with nothing saved and the page stays.
+        // Edit mode updates the row of its id; any other mode adds a new row. Both go back to the list.
         if (_page == "edit")
         {
             commentService.updateMenuComment(db, conn, _vw);
-            // Response.Redirect(string) ends the response, so nothing after this runs.
-            Response.Redirect("listMenuComment.aspx?productLevelId=" + _productLevelId);
         }
+        else
+        {
+            commentService.addMenuComment(db, conn, _vw);
+        }
+        // Response.Redirect(string) ends the response, so nothing after this runs.
+        Response.Redirect("listMenuComment.aspx?productLevelId=" + _productLevelId);
     }
 
     protected void callLanguageXml()

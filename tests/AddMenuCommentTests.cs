@@ -146,15 +146,12 @@ public class AddMenuCommentTests : IClassFixture<Site>
     }
 
     [Fact]
-    public void SubmitOutsideEditModeWritesNothingAndShowsTexts()
+    public void SubmitOutsideEditModeAddsRowAndRedirectsToList()
     {
-        string _id = seed();
-        string _count = query("SELECT COUNT(*) FROM menucomment");
-        HttpResponseMessage _response = this.submit("addMenuComment.aspx?id=" + _id + "&productLevelId=5", "7");
-        Assert.Equal(HttpStatusCode.OK, _response.StatusCode);
-        assertTexts(body(_response), 5);
-        Assert.Equal("3|Hot|Warm|Cold|Iced|4|0", row(_id));
-        Assert.Equal(_count, query("SELECT COUNT(*) FROM menucomment"));
+        HttpResponseMessage _response = this.submit("addMenuComment.aspx?productLevelId=6", "8");
+        Assert.Equal(HttpStatusCode.Found, _response.StatusCode);
+        Assert.EndsWith("listMenuComment.aspx?productLevelId=6", _response.Headers.Location.ToString());
+        Assert.Equal("6|Chef's|a|b|c|8|1", row(query("SELECT MAX(MenuCommentID) FROM menucomment")));
     }
 
     [Fact]
