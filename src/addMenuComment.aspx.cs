@@ -63,8 +63,6 @@ public partial class MenuCommentSetting_addMenuComment : System.Web.UI.Page
 
         if (Session["LangID"] != null)
         {
-            int _langID = Convert.ToInt32(Session["LangID"]);
-
             // The connection and labels are set up on every request, postbacks included.
             // btnSubmit_Click uses conn and needs the labels rendered again.
             this.connectDB();
@@ -80,7 +78,7 @@ public partial class MenuCommentSetting_addMenuComment : System.Web.UI.Page
 
                 if (Request.QueryString.Get("page") != null)
                 {
-                    _page = Request.QueryString.Get("page").ToString();
+                    _page = Request.QueryString.Get("page");
                 }
 
                 if (_page == "edit")
@@ -180,7 +178,7 @@ public partial class MenuCommentSetting_addMenuComment : System.Web.UI.Page
         string _page = "";
         if (Request.QueryString.Get("page") != null)
         {
-            _page = Request.QueryString.Get("page").ToString();
+            _page = Request.QueryString.Get("page");
         }
 
         string _id = "";
@@ -194,12 +192,12 @@ public partial class MenuCommentSetting_addMenuComment : System.Web.UI.Page
 
         if (Request.QueryString.Get("productLevelId") != null)
         {
-            _productLevelId = Request.QueryString.Get("productLevelId").ToString();
+            _productLevelId = Request.QueryString.Get("productLevelId");
         }
 
         if (Request.QueryString.Get("id") != null)
         {
-            _id = Request.QueryString.Get("id").ToString();
+            _id = Request.QueryString.Get("id");
         }
 
         _nameDefault = txtNameDefault.Text;
