@@ -45,10 +45,8 @@ public partial class MenuCommentSetting_addMenuComment : System.Web.UI.Page
 
     protected void connectDB()
     {
-        string _server = "";
-        string _database = "";
-        _server = System.Web.Configuration.WebConfigurationManager.AppSettings["DBServer"].ToString();
-        _database = System.Web.Configuration.WebConfigurationManager.AppSettings["DBName"].ToString();
+        string _server = System.Web.Configuration.WebConfigurationManager.AppSettings["DBServer"].ToString();
+        string _database = System.Web.Configuration.WebConfigurationManager.AppSettings["DBName"].ToString();
         conn = db.EstablishConnection(_server, _database);
     }
 
@@ -240,20 +238,17 @@ public partial class MenuCommentSetting_addMenuComment : System.Web.UI.Page
 
     protected void callLanguageXml()
     {
-        string tmpXmlFile = null;
-        string tmpXmlPath = null;
+        string tmpXmlFile = "Language05.xml";
+        string tmpXmlPath = Request.PhysicalApplicationPath;
         int _langID = Convert.ToInt32(Session["LangID"]);
 
-        tmpXmlFile = "Language05.xml";
-        tmpXmlPath = Request.PhysicalApplicationPath;
         // The path is built with a backslash separator under Resources in the application root.
-        tmpXmlPath += @"\" + @"Resources" + @"\";
-        tmpXmlPath += @tmpXmlFile;
-        List<Language_Data> _lg = new List<Language_Data>();
+        tmpXmlPath += @"\Resources\";
+        tmpXmlPath += tmpXmlFile;
         // The list is read by position. It must hold at least nine entries, in this order: submit,
         // cancel, Label1 to Label6, then back-link text. Fewer entries throw
         // ArgumentOutOfRangeException.
-        _lg = pRoMiSeLanguage.pRoMiSeLanguage.ListLangInfo(40010, -1, -1, _langID, tmpXmlPath);
+        List<Language_Data> _lg = pRoMiSeLanguage.pRoMiSeLanguage.ListLangInfo(40010, -1, -1, _langID, tmpXmlPath);
 
         btnSubmit.Text = _lg[0].Lang;
         btnCancel.Value = _lg[1].Lang;
